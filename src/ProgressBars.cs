@@ -1,0 +1,94 @@
+using System;
+using System.Drawing;
+namespace Draritia.RShare {
+	static class ProgressBars {
+		/// <summary>
+		/// Builds a column of height colours symmetric about the middle: shadow i is written to row
+		/// i and to row height-1-i, so shadows should hold (height+1)/2 entries.
+		/// </summary>
+		private static unsafe UnsafeColor[] ComputeColors(Color color, int height, double[] shadows) {
+			if(height<0) {
+				throw new ArgumentOutOfRangeException("height");
+			}
+			if(shadows==null) {
+				throw new ArgumentNullException("shadows");
+			}
+			UnsafeColor[] columnColors=new UnsafeColor[height];
+			fixed(UnsafeColor* pColumnColors=&columnColors[0]) {
+				for(int shadowIndex=0; shadowIndex<shadows.Length; ++shadowIndex) {
+					// Rounds to nearest by adding 0.5 before truncating; a shadow of 1.0 keeps the
+					// channel unchanged.
+					UnsafeColor shadedColor=new UnsafeColor((byte)((float)color.R*shadows[shadowIndex]+0.5), (byte)((float)color.G*shadows[shadowIndex]+0.5), (byte)((float)color.B*shadows[shadowIndex]+0.5));
+					*(pColumnColors+shadowIndex)=shadedColor;
+					*(pColumnColors+columnColors.Length-shadowIndex-1)=shadedColor;
+				}
+			}
+			return columnColors;
+		}
+		private static unsafe double[] ComputeShadows(int height, int shadow) {
+			if(height<0) {
+				throw new ArgumentOutOfRangeException("height");
+			}
+			int completeHeight=7-shadow;
+			int halfHeight=(height+1)/2;
+			double bandOmega=Math.PI/completeHeight;
+			double bandStartAngle=bandOmega*((double)completeHeight/2-1);
+			// Spreads one band width of angle over halfHeight samples, so the last sample ends
+			// bandOmega past the start; with height 1 or 2 halfHeight-1 is zero and the step
+			// becomes infinite.
+			double operationDelta=bandOmega/(halfHeight-1);
+			double[] heights=new double[halfHeight];
+			fixed(double* pHeights=&heights[0]) {
+				double* pHeight=pHeights;
+				for(int i=0; i<heights.Length; ++i) {
+					*(pHeight++)=Math.Sin(bandStartAngle+i*operationDelta);
+				}
+			}
+			return heights;
+		}
+		/// <summary>
+		/// Field order B, G, R matches a 24-bit BGR pixel layout.
+		/// </summary>
+		private struct UnsafeColor {
+			public byte B;
+			public byte G;
+			public byte R;
+			public UnsafeColor(byte r, byte g, byte b) {
+				this.R=r;
+				this.G=g;
+				this.B=b;
+			}
+		}
+		// HINT: This method expects "bool" to be stored in a single Byte!
+		private static unsafe void ScaleLinear(byte[] sectorsMap, int sectors, bool[] progressBarMap) {
+			fixed(byte* pSectors=&sectorsMap[0]) {
+				fixed(bool* pProgressBar=&progressBarMap[0]) {
+					bool* currentBar=pProgressBar;
+					float size=((float)sectors)/progressBarMap.Length;
+					int fullSize=(int)Math.Floor(size);
+					int actual, count=0; int actualCount; bool barProgress=false;
+					for(int index=0; index<progressBarMap.Length; ++index) {
+						actual=fullSize;
+						// Adds one sector when the running count lags behind the ideal boundary,
+						// e.g. 10 sectors over 4 cells gives 3,2,3,2.
+						if(count+actual<size*(index+1)) {
+							++actual;
+						}
+						if(actual>0) {
+							actualCount=0;
+							for(int iSector=0; iSector<actual&&count<sectors; ++iSector,++count) {
+								if((*(pSectors+count/8)&(1<<(count%8)))!=0) {
+									++actualCount;
+								}
+							}
+							// A cell is filled only when every sector it covers is set; a cell
+							// covering no sectors repeats the previous cell's value.
+							barProgress=actualCount==actual;
+						}
+						*(currentBar++)=barProgress;
+					}
+				}
+			}
+		}
+	}
+}
