@@ -1,7 +1,28 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 namespace Draritia.RShare {
-	static class ProgressBars {
+	public static class ProgressBars {
+		public static unsafe Bitmap CreateProgressBar(byte[] sectorsMap, int sectors, int width, int height, Color filledColor, Color emptyColor, int shadow) {
+			bool[] progressBarMap=new bool[width];
+			ScaleLinear(sectorsMap, sectors, progressBarMap);
+			double[] shadows=ComputeShadows(height, shadow);
+			UnsafeColor[] filledColors=ComputeColors(filledColor, height, shadows);
+			UnsafeColor[] emptyColors=ComputeColors(emptyColor, height, shadows);
+			Bitmap bitmap=new Bitmap(width, height, PixelFormat.Format24bppRgb);
+			BitmapData bitmapData=bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+			fixed(bool* pProgressBar=&progressBarMap[0]) {
+				for(int y=0; y<height; ++y) {
+					UnsafeColor* pPixel=(UnsafeColor*)((byte*)bitmapData.Scan0+y*bitmapData.Stride);
+					bool* currentBar=pProgressBar;
+					for(int x=0; x<width; ++x) {
+						*(pPixel++)=*(currentBar++)?filledColors[y]:emptyColors[y];
+					}
+				}
+			}
+			bitmap.UnlockBits(bitmapData);
+			return bitmap;
+		}
 		/// <summary>
 		/// Builds a column of height colours symmetric about the middle: shadow i is written to row
 		/// i and to row height-1-i, so shadows should hold (height+1)/2 entries.
