@@ -55,9 +55,8 @@ namespace Draritia.RShare {
 			double bandOmega=Math.PI/completeHeight;
 			double bandStartAngle=bandOmega*((double)completeHeight/2-1);
 			// Spreads one band width of angle over halfHeight samples, so the last sample ends
-			// bandOmega past the start; with height 1 or 2 halfHeight-1 is zero and the step
-			// becomes infinite.
-			double operationDelta=bandOmega/(halfHeight-1);
+			// bandOmega past the start; with height 1 or 2 the one sample is the band's start.
+			double operationDelta=bandOmega/Math.Max(halfHeight-1, 1);
 			double[] heights=new double[halfHeight];
 			fixed(double* pHeights=&heights[0]) {
 				double* pHeight=pHeights;

@@ -30,6 +30,13 @@ public class ProgressBarsTests {
 				AssertPixel(bar.GetPixel(2, y), bar, 2, 8-y);
 			}
 		}
+		for(int height=1; height<=2; ++height) {
+			using(Bitmap bar=ProgressBars.CreateProgressBar(new byte[] {0x01}, 1, 1, height, Green, Grey, 3)) {
+				for(int y=0; y<height; ++y) {
+					AssertPixel(Color.FromArgb(0, 106, 0), bar, 0, y);
+				}
+			}
+		}
 	}
 	[Fact]
 	public void SpreadsSectorsOverColumns() {
