@@ -84,14 +84,13 @@ namespace Draritia.RShare {
 			fixed(byte* pSectors=&sectorsMap[0]) {
 				fixed(bool* pProgressBar=&progressBarMap[0]) {
 					bool* currentBar=pProgressBar;
-					float size=((float)sectors)/progressBarMap.Length;
-					int fullSize=(int)Math.Floor(size);
+					int fullSize=sectors/progressBarMap.Length;
 					int actual, count=0; int actualCount; bool barProgress=false;
 					for(int index=0; index<progressBarMap.Length; ++index) {
 						actual=fullSize;
 						// Adds one sector when the running count lags behind the ideal boundary,
 						// e.g. 10 sectors over 4 cells gives 3,2,3,2.
-						if(count+actual<size*(index+1)) {
+						if((long)(count+actual)*progressBarMap.Length<(long)sectors*(index+1)) {
 							++actual;
 						}
 						if(actual>0) {

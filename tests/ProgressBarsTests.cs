@@ -44,6 +44,12 @@ public class ProgressBarsTests {
 		Assert.Equal(".#.#", Columns(new byte[] {0xDB, 0x03}, 10, 4));
 		// Sector 0 set, 1 unset: a column covering no sector repeats the one before.
 		Assert.Equal("##...", Columns(new byte[] {0x01}, 2, 5));
+		Assert.Equal(new string('#', 21), Columns(new byte[] {0x07}, 3, 21));
+		byte[] fullMap=new byte[2500000];
+		for(int i=0; i<fullMap.Length; ++i) {
+			fullMap[i]=0xFF;
+		}
+		Assert.Equal(new string('#', 1000), Columns(fullMap, 19999999, 1000));
 		ArgumentOutOfRangeException error=Assert.Throws<ArgumentOutOfRangeException>(() => ProgressBars.CreateProgressBar(new byte[] {0x01}, 1, 1, -1, Green, Grey, 3));
 		Assert.Equal("height", error.ParamName);
 	}
