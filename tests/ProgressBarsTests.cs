@@ -44,6 +44,7 @@ public class ProgressBarsTests {
 		Assert.Equal(".#.#", Columns(new byte[] {0xDB, 0x03}, 10, 4));
 		// Sector 0 set, 1 unset: a column covering no sector repeats the one before.
 		Assert.Equal("##...", Columns(new byte[] {0x01}, 2, 5));
+		// A complete map fills every column, for big sector counts too.
 		Assert.Equal(new string('#', 21), Columns(new byte[] {0x07}, 3, 21));
 		byte[] fullMap=new byte[2500000];
 		for(int i=0; i<fullMap.Length; ++i) {
