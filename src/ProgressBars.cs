@@ -35,7 +35,7 @@ namespace Draritia.RShare {
 				throw new ArgumentNullException("shadows");
 			}
 			UnsafeColor[] columnColors=new UnsafeColor[height];
-			fixed(UnsafeColor* pColumnColors=&columnColors[0]) {
+			fixed(UnsafeColor* pColumnColors=columnColors) {
 				for(int shadowIndex=0; shadowIndex<shadows.Length; ++shadowIndex) {
 					// Rounds to nearest by adding 0.5 before truncating; a shadow of 1.0 keeps the
 					// channel unchanged.
@@ -58,7 +58,7 @@ namespace Draritia.RShare {
 			// bandOmega past the start; with height 1 or 2 the one sample is the band's start.
 			double operationDelta=bandOmega/Math.Max(halfHeight-1, 1);
 			double[] heights=new double[halfHeight];
-			fixed(double* pHeights=&heights[0]) {
+			fixed(double* pHeights=heights) {
 				double* pHeight=pHeights;
 				for(int i=0; i<heights.Length; ++i) {
 					*(pHeight++)=Math.Sin(bandStartAngle+i*operationDelta);

@@ -53,5 +53,7 @@ public class ProgressBarsTests {
 		Assert.Equal(new string('#', 1000), Columns(fullMap, 19999999, 1000));
 		ArgumentOutOfRangeException error=Assert.Throws<ArgumentOutOfRangeException>(() => ProgressBars.CreateProgressBar(new byte[] {0x01}, 1, 1, -1, Green, Grey, 3));
 		Assert.Equal("height", error.ParamName);
+		// Height 0 gets through the shading to the bitmap, which refuses it.
+		Assert.Throws<ArgumentException>(() => ProgressBars.CreateProgressBar(new byte[] {0x01}, 1, 1, 0, Green, Grey, 3));
 	}
 }
