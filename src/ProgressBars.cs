@@ -57,14 +57,14 @@ namespace Draritia.RShare {
 			// Spreads one band width of angle over halfHeight samples, so the last sample ends
 			// bandOmega past the start; with height 1 or 2 the one sample is the band's start.
 			double operationDelta=bandOmega/Math.Max(halfHeight-1, 1);
-			double[] heights=new double[halfHeight];
-			fixed(double* pHeights=heights) {
-				double* pHeight=pHeights;
-				for(int i=0; i<heights.Length; ++i) {
-					*(pHeight++)=Math.Sin(bandStartAngle+i*operationDelta);
+			double[] shadows=new double[halfHeight];
+			fixed(double* pShadows=shadows) {
+				double* pShadow=pShadows;
+				for(int i=0; i<shadows.Length; ++i) {
+					*(pShadow++)=Math.Sin(bandStartAngle+i*operationDelta);
 				}
 			}
-			return heights;
+			return shadows;
 		}
 		/// <summary>
 		/// Field order B, G, R matches a 24-bit BGR pixel layout.
