@@ -56,12 +56,12 @@ namespace Draritia.RShare {
 			double bandStartAngle=bandOmega*((double)completeHeight/2-1);
 			// Spreads one band width of angle over halfHeight samples, so the last sample ends
 			// bandOmega past the start; with height 1 or 2 the one sample is the band's start.
-			double operationDelta=bandOmega/Math.Max(halfHeight-1, 1);
+			double angleStep=bandOmega/Math.Max(halfHeight-1, 1);
 			double[] shadows=new double[halfHeight];
 			fixed(double* pShadows=shadows) {
 				double* pShadow=pShadows;
 				for(int i=0; i<shadows.Length; ++i) {
-					*(pShadow++)=Math.Sin(bandStartAngle+i*operationDelta);
+					*(pShadow++)=Math.Sin(bandStartAngle+i*angleStep);
 				}
 			}
 			return shadows;
