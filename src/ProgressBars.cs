@@ -85,24 +85,24 @@ namespace Draritia.RShare {
 				fixed(bool* pProgressBar=&progressBarMap[0]) {
 					bool* currentBar=pProgressBar;
 					int fullSize=sectors/progressBarMap.Length;
-					int actual, count=0; int actualCount; bool barProgress=false;
+					int cellSectors, count=0; int presentSectors; bool barProgress=false;
 					for(int index=0; index<progressBarMap.Length; ++index) {
-						actual=fullSize;
+						cellSectors=fullSize;
 						// Adds one sector when the running count lags behind the ideal boundary,
 						// e.g. 10 sectors over 4 cells gives 3,2,3,2.
-						if((long)(count+actual)*progressBarMap.Length<(long)sectors*(index+1)) {
-							++actual;
+						if((long)(count+cellSectors)*progressBarMap.Length<(long)sectors*(index+1)) {
+							++cellSectors;
 						}
-						if(actual>0) {
-							actualCount=0;
-							for(int iSector=0; iSector<actual&&count<sectors; ++iSector,++count) {
+						if(cellSectors>0) {
+							presentSectors=0;
+							for(int iSector=0; iSector<cellSectors&&count<sectors; ++iSector,++count) {
 								if((*(pSectors+count/8)&(1<<(count%8)))!=0) {
-									++actualCount;
+									++presentSectors;
 								}
 							}
 							// A cell is filled only when every sector it covers is set; a cell
 							// covering no sectors repeats the previous cell's value.
-							barProgress=actualCount==actual;
+							barProgress=presentSectors==cellSectors;
 						}
 						*(currentBar++)=barProgress;
 					}
